@@ -92,7 +92,8 @@ public class JobTests
     {
         Game.Run("700 40");
         Game.Run("400 1 click");
-        Assert.Contains("balls 4 shown 4 | enemy -24.90 stage 0 speed 0.05 | blocks 2 ", Game.Run("400 60"));
+        Assert.Contains("balls 3 shown 3 | ball", Game.Run("400 20"));
+        Assert.Contains("balls 4 shown 4 | enemy -24.90 stage 0 speed 0.05 | blocks 2 ", Game.Run("400 40"));
         // The occluded block at -8 stays
         Game.Run("100 120");
         Game.Run("400 1 click");

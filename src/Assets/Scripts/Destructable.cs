@@ -26,7 +26,7 @@ public class Destructable : MonoBehaviour
 
             if (giveBall)
             {
-                balls.ballsRemaining++;
+                balls.AddBall();
             }
         }
         
