@@ -108,6 +108,13 @@ public class JobTests
     }
 
     [Fact]
+    public void BackgroundsScroll()
+    {
+        Assert.Contains("backgrounds 37.00 18.50 0.00", Game.Run("800 105"));
+        Assert.Contains("backgrounds 18.50 0.00 -18.50", Game.Run("0 30"));
+    }
+
+    [Fact]
     public void LevelFlow()
     {
         Game.Run("800 1 click");

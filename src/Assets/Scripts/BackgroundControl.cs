@@ -24,7 +24,8 @@ public class BackgroundControl : MonoBehaviour
 
         if (distance < -1 * thresholdDist) // going left
         {
-
+            shiftLeft();
+            currentBG = backgrounds[1];
         } else if(distance > thresholdDist)
         {
             shiftRight();
@@ -42,7 +43,20 @@ public class BackgroundControl : MonoBehaviour
         }
 
         backgrounds[0] = rightmost;
+        rightmost.position += Vector3.right * bgDist * backgrounds.Length;
 
+    }
+
+    public void shiftLeft()
+    {
+        Transform leftmost = backgrounds[0];
+        for(int i = 0; i < backgrounds.Length - 1; i++)
+        {
+            backgrounds[i] = backgrounds[i + 1];
+        }
+
+        backgrounds[backgrounds.Length - 1] = leftmost;
+        leftmost.position -= Vector3.right * bgDist * backgrounds.Length;
     }
 
     private void OnDrawGizmos()
