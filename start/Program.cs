@@ -105,7 +105,8 @@ public static class Game
             case string x when float.TryParse(x, out float mouseX):
                 Input.mousePosition = new Vector3(mouseX, 300, 0);
                 Input.escapeHeld = words.Contains("esc");
-                for (int i = 0; i < (int.TryParse(argument, out int n) ? n : 1) && !Application.quitRequested; i++)
+                int frames = int.TryParse(argument, out int n) ? n : 1;
+                for (int i = 0; i < frames && !Application.quitRequested; i++)
                 {
                     Input.leftButtonDown = i == 0 && words.Contains("click");
                     Engine.Frame();
