@@ -87,7 +87,7 @@ public static class Game
         BackgroundControl backgrounds = new GameObject().AddComponent<BackgroundControl>();
         backgrounds.player = player.transform;
         backgrounds.thresholdDist = 10;
-        backgrounds.backgrounds = new[] { 1, 0, -1 }.Select(i => Place(i * backgrounds.bgDist, 0).transform).ToArray();
+        backgrounds.backgrounds = new[] { -1, 0, 1 }.Select(i => Place(i * backgrounds.bgDist, 0).transform).ToArray();
     }
 
     public static string Run(string line)

@@ -69,6 +69,10 @@ public class JobTests
         Assert.Contains("enemy -29.45 stage 0 speed 0.05 ", Game.Run("400 10"));
         enemy.transform.position = new Vector3(36.99f, -2.25f, 0);
         Assert.Contains("enemy -36.99 ", Game.Run("400"));
+        // Near the player it turns once
+        enemy.perChangeToTurn = 1;
+        enemy.transform.position = new Vector3(-0.5f, -2.25f, 0);
+        Assert.Contains("enemy -1.40 stage 0 speed -0.05 ", Game.Run("400 20"));
         enemy.Hit();
         enemy.Hit();
         Assert.Equal(1, enemy.stage);
@@ -80,7 +84,7 @@ public class JobTests
         enemy.debugging = true;
         enemy.beingHit = false;
         enemy.Hit();
-        Assert.Contains("enemy -36.99 stage 3 ", Game.Run("400 10"));
+        Assert.Contains("enemy -1.40 stage 3 ", Game.Run("400 10"));
         enemy.debugging = false;
         enemy.beingHit = false;
         enemy.Hit();
@@ -110,8 +114,8 @@ public class JobTests
     [Fact]
     public void BackgroundsScroll()
     {
-        Assert.Contains("backgrounds 37.00 18.50 0.00", Game.Run("800 105"));
-        Assert.Contains("backgrounds 18.50 0.00 -18.50", Game.Run("0 30"));
+        Assert.Contains("backgrounds 0.00 18.50 37.00", Game.Run("800 105"));
+        Assert.Contains("backgrounds -18.50 0.00 18.50", Game.Run("0 30"));
     }
 
     [Fact]

@@ -36,19 +36,6 @@ public class BackgroundControl : MonoBehaviour
 
     public void shiftRight()
     {
-        Transform rightmost = backgrounds[backgrounds.Length - 1];
-        for(int i = backgrounds.Length - 1; i > 0; i--)
-        {
-            backgrounds[i] = backgrounds[i - 1];
-        }
-
-        backgrounds[0] = rightmost;
-        rightmost.position += Vector3.right * bgDist * backgrounds.Length;
-
-    }
-
-    public void shiftLeft()
-    {
         Transform leftmost = backgrounds[0];
         for(int i = 0; i < backgrounds.Length - 1; i++)
         {
@@ -56,7 +43,20 @@ public class BackgroundControl : MonoBehaviour
         }
 
         backgrounds[backgrounds.Length - 1] = leftmost;
-        leftmost.position -= Vector3.right * bgDist * backgrounds.Length;
+        leftmost.position += Vector3.right * bgDist * backgrounds.Length;
+
+    }
+
+    public void shiftLeft()
+    {
+        Transform rightmost = backgrounds[backgrounds.Length - 1];
+        for(int i = backgrounds.Length - 1; i > 0; i--)
+        {
+            backgrounds[i] = backgrounds[i - 1];
+        }
+
+        backgrounds[0] = rightmost;
+        rightmost.position -= Vector3.right * bgDist * backgrounds.Length;
     }
 
     private void OnDrawGizmos()

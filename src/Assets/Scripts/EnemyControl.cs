@@ -50,7 +50,7 @@ public class EnemyControl : MonoBehaviour
             Switch();
             decideTurn = true;
         }
-        else 
+        else if (Mathf.Abs(curr.x - play.x) >= closeness)
         { 
             decideTurn = false;
         }
