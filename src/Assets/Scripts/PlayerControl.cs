@@ -29,9 +29,6 @@ public class PlayerControl : MonoBehaviour
     {
         Target();
 
-        //calls function that returns screen coordinate to world-space coordinate
-        Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-
         // Move the player
         Vector3 target = targeter.transform.position;
         float origX = transform.position.x;
