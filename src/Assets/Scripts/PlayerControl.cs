@@ -67,8 +67,8 @@ public class PlayerControl : MonoBehaviour
         if (ballCount.ballsRemaining > 0)
         {
             Vector3 ballPos = new Vector3(transform.position.x, 0, -.1f);
-            float f = transform.position.x - targeter.transform.position.x;
-            ball.GetComponent<BallAngle>().targetPoint = (-1f * f * (firingSpeed)) + (currentSpeed *playerSpeed); //hold on to this
+            float aimOffset = transform.position.x - targeter.transform.position.x;
+            ball.GetComponent<BallAngle>().targetPoint = (-1f * aimOffset * (firingSpeed)) + (currentSpeed *playerSpeed); //hold on to this
             Instantiate(ball, ballPos, Quaternion.identity);
             ballCount.RemoveBall();
         }
