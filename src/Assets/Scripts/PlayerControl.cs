@@ -105,8 +105,8 @@ public class PlayerControl : MonoBehaviour
         Gizmos.color = Color.white;
         Vector3 minTarget = new Vector3(center.x - targetRange, target.y, target.z);
 
-        rightBorder = new Vector3(center.x + targetRange, target.y, target.z);
-        Gizmos.DrawLine(minTarget, rightBorder);
+        Vector3 maxTarget = new Vector3(center.x + targetRange, target.y, target.z);
+        Gizmos.DrawLine(minTarget, maxTarget);
     }
 
 }
