@@ -10,8 +10,6 @@ public class PlayerControl : MonoBehaviour
     public Vector2 minMaxSpeed = new Vector2(-1f, 1f);
     public float targetRange = 1;
 
-    private Vector3 newPos;
-
     public GameObject ball;
     public GameObject targeter;
     public float firingSpeed = 1;
